@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class PageWindowsHint : MonoBehaviour {
+
+    GameObject win;
+    // Use this for initialization
+    void Awake()
+    {
+        win = transform.gameObject;
+    }
+
+    void OnEnable()
+    {
+        Invoke("CancelWin", 2.5f);
+    }
+
+    void CancelWin()
+    {
+        win.SetActive(false);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
