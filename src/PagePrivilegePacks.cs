@@ -1,4 +1,5 @@
 using UnityEngine;
+using SFJSONObjectExt;
 
 public class PagePrivilegePacks : UIPageBase
 {

@@ -137,6 +137,10 @@ public class PageRankingView : UIPageBase
                 PlayerInfo playerInfo = ranking[i];
 
                 items[i].transform.FindChild("Number").gameObject.SetActive(true);
+                // The my-ranking tab hides these on its "......" row.
+                items[i].transform.FindChild("Number/Label").gameObject.SetActive(true);
+                items[i].transform.FindChild("NumberLabel").gameObject.SetActive(true);
+                items[i].transform.FindChild("ScoreLabel").gameObject.SetActive(true);
                 items[i].transform.FindChild("Number/Label").GetComponent<UILabel>().text = (i+1).ToString();
                 items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = string.Empty;
                 items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().text = playerInfo.Name;
@@ -222,7 +226,7 @@ public class PageRankingView : UIPageBase
                 {
                     PlayerInfo player = playerList[i];
                     items[i].transform.FindChild("Number").gameObject.SetActive(false);
-                    items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = (myWorldRanking - listCount + i).ToString();
+                    items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = (myWorldRanking - myWorldRankingIndex + i).ToString();
                     items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().text = player.Name;
                     items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().text = ((int)(player.Score)).ToString();
                 }

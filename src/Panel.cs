@@ -72,7 +72,7 @@ public class Panel : MonoBehaviour
         {
             GUI.DrawTexture(bg_panelRect, bg_panel);
             GUI.Button(scoreRect, "홖");
-            if (Config.competitionType == RaceCategory.WholePeople)
+            if (Config.competitionType == CompetitionType.WholePeople)
             {
                 GUI.Label(scoreRect, ((int)RankingControl.Myself.Score).ToString(), scoreStyle);
             }

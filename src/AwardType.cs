@@ -1,0 +1,1 @@
+public enum AwardType { Good, Better, Best, Super, FirstPay, AcceptedSuccess }

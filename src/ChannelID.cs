@@ -1,0 +1,1 @@
+public enum ChannelID { MM, CT, M360 }

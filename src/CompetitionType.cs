@@ -1,0 +1,1 @@
+public enum CompetitionType { Pk, WholePeople }

@@ -1,0 +1,1 @@
+public enum ModeType { Distance, OverCar, PerfectOverCar, Score, Gold, Boss }

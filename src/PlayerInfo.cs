@@ -1,0 +1,5 @@
+public class PlayerInfo {
+    public string Name;
+    public float Score;
+    public bool IsMyself;
+}

@@ -1,0 +1,1 @@
+public enum ProductType { Product1, Product2, Product3, Product4, Product5, Product6, Product7, GiftBeginner, GiftMiddle, GiftSilver, GiftSuper, SuitMissile, SuitInvincible, SuitNitrogen, SuitSpecial }

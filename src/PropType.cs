@@ -1,0 +1,1 @@
+public enum PropType { Gold, Emerald, Nitrogen, Invincible, Missile }

@@ -1,0 +1,1 @@
+public enum VirtualCurrencyType { SaveMePur, MotoTopLevelPur }
