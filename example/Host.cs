@@ -10,10 +10,17 @@ using UnityEngine;
 public class Host {
     const BindingFlags Members = BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance;
 
-    public Host() {
-        // A fresh start: the scripts' static state is set up anew, as the engine does when the game starts.
-        foreach (Type type in typeof(Config).Assembly.GetTypes())
-            if (!type.ContainsGenericParameters && type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+    public unsafe Host() {
+        // A fresh start: the scripts' static state is set up anew, as the engine does when the game starts: each
+        // static field to its default, then its type's initializer run again (by its code pointer, since
+        // reflection runs a type initializer only once).
+        foreach (Type type in typeof(Config).Assembly.GetTypes()) {
+            if (type.ContainsGenericParameters) continue;
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!field.IsLiteral && !field.IsInitOnly)
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+            if (type.TypeInitializer != null) ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
+        }
         Build();
     }
 
