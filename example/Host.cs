@@ -138,7 +138,7 @@ public class Host {
             member = type.GetMember(parts[i], Members).FirstOrDefault();
             if (member == null) throw new Exception("no member " + parts[i] + " in " + type.Name);
             bool isStatic = member is FieldInfo ? ((FieldInfo)member).IsStatic
-                : member is PropertyInfo ? ((PropertyInfo)member).GetMethod.IsStatic : ((MethodInfo)member).IsStatic;
+                : member is PropertyInfo ? ((PropertyInfo)member).GetAccessors()[0].IsStatic : ((MethodInfo)member).IsStatic;
             if (!isStatic && target == null) target = SceneComponent(type);
         }
         return member;
