@@ -103,4 +103,16 @@ public class OfferTests : GameTest {
         Run("key Escape");
         Assert.False(Shown("UIRoot/PageAward"));
     }
+
+    [Fact]
+    public void RefitPaysForTheMissingEmeraldsThenTopsTheMotoUp() {
+        Run("set Config.successBuyMotoIndex 3", "open UIRoot/PageAward", "click UIRoot/PageAward/TipMessage/RefitButton");
+        Assert.Equal(1, GameConfig.Motos[2].Level);
+        Assert.False(Shown("UIRoot/PageAward"));
+        YijiePayInternal.result = "0";
+        Run("set Config.successBuyMotoIndex 3", "open UIRoot/PageAward", "click UIRoot/PageAward/TipMessage/RefitButton");
+        // The 30 emeralds needed buy Product4, the cheapest pack that gives them, and 30 of its 40 are spent.
+        Assert.Equal(5, GameConfig.Motos[2].Level);
+        Assert.Equal(10, Saved(GameDataKey.Emerald));
+    }
 }
