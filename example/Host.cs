@@ -32,7 +32,7 @@ public class Host {
         Add<PageAward>(root, "PageAward", false);
         Add<PagePrivilegePacks>(root, "PagePrivilegePacks", false);
         Add<PageRankingView>(root, "PageRankingView", false);
-        Add<PageWindowsHint>(root, "PageWindowsHint", false).transform.FindChild("Label").GetComponent<UILabel>();
+        Add<PageWindowsHint>(root, "PageWindowsHint", false);
         foreach (UIPageName page in Enum.GetValues(typeof(UIPageName))) root.FindChild(page.ToString()).gameObject.SetActive(false);
         Transform over = Add<Page7GameOver>(root, "Page7GameOver", false).transform;
         Add<GameOverFaild>(over, "failed", false);

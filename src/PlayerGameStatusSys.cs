@@ -11,8 +11,10 @@ public class PlayerGameStatusSys {
         get { return Path.Combine(Application.persistentDataPath, "PlayerData.txt"); }
     }
 
-    static string Get(string key) {
-        if (data == null) {
+    // The data, read from the file on first use.
+    static Dictionary<string, string> Data {
+        get {
+            if (data != null) return data;
             data = new Dictionary<string, string>();
             // A new player has none of the five awards.
             data[GameDataKey.AwardValue.ToString()] = "0#0#0#0#0";
@@ -22,14 +24,17 @@ public class PlayerGameStatusSys {
                     data[line.Substring(0, at)] = line.Substring(at + 1);
                 }
             }
+            return data;
         }
+    }
+
+    static string Get(string key) {
         string value;
-        return data.TryGetValue(key, out value) ? value : null;
+        return Data.TryGetValue(key, out value) ? value : null;
     }
 
     static void Set(string key, object value) {
-        Get(key);
-        data[key] = System.Convert.ToString(value, CultureInfo.InvariantCulture);
+        Data[key] = System.Convert.ToString(value, CultureInfo.InvariantCulture);
     }
 
     public static int GetInt(string key, int defaultValue = 0) {
@@ -61,10 +66,9 @@ public class PlayerGameStatusSys {
     }
 
     public static void Flush() {
-        Get(string.Empty);
         Directory.CreateDirectory(Application.persistentDataPath);
         List<string> lines = new List<string>();
-        foreach (KeyValuePair<string, string> pair in data) lines.Add(pair.Key + "=" + pair.Value);
+        foreach (KeyValuePair<string, string> pair in Data) lines.Add(pair.Key + "=" + pair.Value);
         File.WriteAllLines(FilePath, lines.ToArray());
     }
 }

@@ -165,7 +165,7 @@ public class Transform : Component, IEnumerable {
     public Transform FindChild(string path) {
         Transform t = this;
         foreach (string part in path.Split('/')) {
-            Transform next = t.children.Find(c => c.gameObject.name == part);
+            Transform next = t.Find(part);
             if (next == null) {
                 next = new GameObject(part).transform;
                 next.parent = t;
