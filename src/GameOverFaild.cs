@@ -136,7 +136,7 @@ public class GameOverFaild : MonoBehaviour {
 
     private void AgainGame(GameObject btnAgainGame) {
         //有奖领取
-        TalkingDataControl.TDReward(goldSum, RewardType.GamePlayReward, PropType.Gold);
+        TalkingDataControl.TDReward(goldcount, RewardType.GamePlayReward, PropType.Gold);
         TalkingDataControl.TDMissionFailed((GameConfig.Scenes.CurrentIndex + 1) + " - " + (GameConfig.Modes.CurrentIndex + 1));
         bool bo = false;
         // Failing a gold mode still moves on to the next mode and returns to the mode page instead
@@ -159,7 +159,7 @@ public class GameOverFaild : MonoBehaviour {
 
     private void UpgradeMoto(GameObject btn) {
         //有奖领取
-        TalkingDataControl.TDReward(goldSum, RewardType.GamePlayReward, PropType.Gold);
+        TalkingDataControl.TDReward(goldcount, RewardType.GamePlayReward, PropType.Gold);
         TalkingDataControl.TDMissionFailed((GameConfig.Scenes.CurrentIndex + 1) + " - " + (GameConfig.Modes.CurrentIndex + 1));
 
         // Same gold-mode advance as AgainGame, but this always opens the refit page.
@@ -174,6 +174,6 @@ public class GameOverFaild : MonoBehaviour {
 
     private void WaitingTime() {
         transform.parent.FindChild("TestDrive").gameObject.SetActive(true);
-        GameOverTestDrive.setGoldSum(goldSum);
+        GameOverTestDrive.setGoldSum(goldcount);
     }
 }

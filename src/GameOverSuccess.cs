@@ -166,9 +166,8 @@ public class GameOverSuccess : MonoBehaviour {
         gameBg.alpha = 0.001f;
         shareDayTime = PlayerGameStatusSys.GetInt(GameDataKey.ShareDayTime.ToString(), 0);
         isFirst = PlayerGameStatusSys.GetBool(GameDataKey.ShareIsFirst.ToString(),true);
-        // Comparing only the day of month resets the share count whenever the day differs from the
-        // last share's day.
-        if (shareDayTime != DateTime.Now.Day)
+        // The share count starts again on each new day after the last share's.
+        if (shareDayTime != (int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay))
         {
             PlayerGameStatusSys.SetInt(GameDataKey.ShareCount.ToString(), 0);
         }
@@ -208,7 +207,7 @@ public class GameOverSuccess : MonoBehaviour {
         }
         shareCount += 1;
         PlayerGameStatusSys.SetInt(GameDataKey.ShareCount.ToString(), shareCount);
-        PlayerGameStatusSys.SetInt(GameDataKey.ShareDayTime.ToString(), DateTime.Now.Day);
+        PlayerGameStatusSys.SetInt(GameDataKey.ShareDayTime.ToString(), (int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay));
         PlayerGameStatusSys.Flush();
         // Int Random.Range excludes the maximum, so the default picture is 14 or 15; the first
         // reward with status 1 picks another range.
@@ -302,7 +301,7 @@ public class GameOverSuccess : MonoBehaviour {
         btnFinish.SetActive(true);
         btnShare.SetActive(false);
         // Both branches hide the share panel, so it stays hidden after the boxes.
-        if (shareDayTime != DateTime.Now.Day || shareCount < 3)
+        if (shareDayTime != (int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay) || shareCount < 3)
         {
             panelShow.SetActive(false);
         }

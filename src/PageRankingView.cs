@@ -89,7 +89,8 @@ public class PageRankingView : UIPageBase
 
     void OnClickMyWorldRankingButton(GameObject button)
     {
-        if (!isWorldRankingShowed)
+        // A user's click always switches; the automatic first display runs once.
+        if (button != null || !isWorldRankingShowed)
         {
             ButtonBgChange(tab1, tab2);
             GetMyWorldRankingData();
@@ -141,6 +142,10 @@ public class PageRankingView : UIPageBase
                 items[i].transform.FindChild("Number/Label").gameObject.SetActive(true);
                 items[i].transform.FindChild("NumberLabel").gameObject.SetActive(true);
                 items[i].transform.FindChild("ScoreLabel").gameObject.SetActive(true);
+                // The my-ranking tab marks the player's row in black.
+                items[i].transform.FindChild("ScoreLabel").gameObject.GetComponent<UILabel>().color = Color.white;
+                items[i].transform.FindChild("NameLabel").gameObject.GetComponent<UILabel>().color = Color.white;
+                items[i].transform.FindChild("NumberLabel").gameObject.GetComponent<UILabel>().color = Color.white;
                 items[i].transform.FindChild("Number/Label").GetComponent<UILabel>().text = (i+1).ToString();
                 items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = string.Empty;
                 items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().text = playerInfo.Name;

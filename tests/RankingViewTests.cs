@@ -35,13 +35,15 @@ public class RankingViewTests : GameTest {
     }
 
     [Fact]
-    public void TheWorldTabNumbersTheTopFifty() {
+    public void TheWorldTabNumbersTheTopFiftyAndTheMyRankingTabSwitchesBack() {
         Run("open " + View, "wait 2.1", "click " + View + "/Body/Tab1");
         for (int i = 0; i < 50; i++) {
             Assert.Equal((i + 1).ToString(), Text(Row(i) + "Number/Label"));
             Assert.True(Shown(Row(i) + "Number/Label") && Shown(Row(i) + "ScoreLabel"));
             Assert.True(Shown(Row(i) + (i % 2 == 0 ? "Background1" : "Background2")));
         }
+        Run("click " + View + "/Body/Tab2");
+        Assert.Equal("......", Text(Row(5) + "NameLabel"));
         Run("click " + View + "/Header/CloseButton");
         Assert.False(Shown(View));
     }

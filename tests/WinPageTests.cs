@@ -59,7 +59,7 @@ public class WinPageTests : GameTest {
     [Fact]
     public void ANewDayStartsTheShareCountAgain() {
         Run("call PlayerGameStatusSys SetInt ShareCount 3", "call PlayerGameStatusSys SetBool ShareIsFirst false",
-            "call PlayerGameStatusSys SetInt ShareDayTime " + (DateTime.Now.Day % 28 + 1));
+            "call PlayerGameStatusSys SetInt ShareDayTime " + (DateTime.Now.Ticks / TimeSpan.TicksPerDay - 1));
         Win(0);
         Run("click " + Success + "/hintInfo/BtnShare");
         Assert.Equal(330 + 300, Saved(GameDataKey.Gold));
