@@ -16,7 +16,7 @@ public class Config {
     public static float currentPlayDistance = 0f;
     public static float currentPlayScore = 0f;
     public static int currentPlayOverCar = 0;
-    public static int currentProfectOverCar = 0;
+    public static int currentPerfectOverCar = 0;
     public static int currentBossDamage = 0;
 
     // The revive price in emeralds, and the revives of this race.

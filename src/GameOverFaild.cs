@@ -91,7 +91,7 @@ public class GameOverFaild : MonoBehaviour {
         lbPayHint = transform.FindChild("hintInfo/lbInfoShow/hint").GetComponent<UILabel>();
         lbPayHint.text = Localization.Localize("PayGuideHint" + Random.Range(0, 8));
 
-        int i2 = Page7GameOver.CurrenModeData(GameConfig.Modes.CurrentType);
+        int i2 = Page7GameOver.CurrentModeData(GameConfig.Modes.CurrentType);
           // Only modes with no time limit save a ranking entry.
           if (GameConfig.Modes[modeIndex].TimeLimit == 0) {
               Page7GameOver.SaveRanking(i2, 4, false);

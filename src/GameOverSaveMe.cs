@@ -19,24 +19,24 @@ public class GameOverSaveMe : MonoBehaviour {
         if (mType == ModeType.Distance) {
             // Each case returns how far the player was short of the goal, with the unit appended;
             // 1000 needed and 640 reached shows 360.
-            return GameConfig.Modes[modeIndex].FinishCondation - (int)Config.currentPlayDistance + showUnit;
+            return GameConfig.Modes[modeIndex].FinishCondition - (int)Config.currentPlayDistance + showUnit;
         }
         else if (mType == ModeType.OverCar) {
-            return GameConfig.Modes[modeIndex].FinishCondation - Config.currentPlayOverCar + showUnit;
+            return GameConfig.Modes[modeIndex].FinishCondition - Config.currentPlayOverCar + showUnit;
         }
         else if (mType == ModeType.PerfectOverCar) {
-            return GameConfig.Modes[modeIndex].FinishCondation - Config.currentProfectOverCar + showUnit;
+            return GameConfig.Modes[modeIndex].FinishCondition - Config.currentPerfectOverCar + showUnit;
         }
         else if (mType == ModeType.Score) {
-            return GameConfig.Modes[modeIndex].FinishCondation - showScore + showUnit;
+            return GameConfig.Modes[modeIndex].FinishCondition - showScore + showUnit;
         }
         else if (mType == ModeType.Gold) {
-            return GameConfig.Modes[modeIndex].FinishCondation - Config.GoldByPlaying + showUnit;
+            return GameConfig.Modes[modeIndex].FinishCondition - Config.GoldByPlaying + showUnit;
         }
         else if (mType == ModeType.Boss) {
             // Boss mode shows the boss health left as a percent: 300 damage of 1200 gives 100 - 25
             // = 75%.
-            showStr = 100 - (int)(Config.currentBossDamage * 100 / GameConfig.Modes[modeIndex].FinishCondation) + "%" + showUnit;
+            showStr = 100 - (int)(Config.currentBossDamage * 100 / GameConfig.Modes[modeIndex].FinishCondition) + "%" + showUnit;
         }
         // Mode types not listed above give an empty string.
         return showStr;

@@ -3,7 +3,7 @@ using System.Xml.Linq;
 
 public class ModeAttribute {
     public ModeType Type;
-    public int FinishCondation;
+    public int FinishCondition;
     // Seconds; 0 when the mode has no time limit.
     public int TimeLimit;
     // The stage's gold reward.
@@ -13,7 +13,7 @@ public class ModeAttribute {
 
     public ModeAttribute(XElement e) {
         Type = (ModeType)Enum.Parse(typeof(ModeType), (string)e.Attribute("type"));
-        FinishCondation = (int)e.Attribute("finish");
+        FinishCondition = (int)e.Attribute("finish");
         TimeLimit = (int)e.Attribute("timeLimit");
         NewResult = (int)e.Attribute("newResult");
         string[] places = ((string)e.Attribute("goldBox")).Split('|');

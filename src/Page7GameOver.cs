@@ -10,11 +10,11 @@ public class Page7GameOver : MonoBehaviour {
     }
 
     // This race's figure for a mode type.
-    public static int CurrenModeData(ModeType type) {
+    public static int CurrentModeData(ModeType type) {
         switch (type) {
             case ModeType.Distance: return (int)Config.currentPlayDistance;
             case ModeType.OverCar: return Config.currentPlayOverCar;
-            case ModeType.PerfectOverCar: return Config.currentProfectOverCar;
+            case ModeType.PerfectOverCar: return Config.currentPerfectOverCar;
             case ModeType.Score: return (int)Config.currentPlayScore;
             case ModeType.Gold: return Config.GoldByPlaying;
             default: return Config.currentBossDamage;

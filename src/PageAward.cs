@@ -243,7 +243,7 @@ public class PageAward : UIPageBase {
 		
 		if (resultCode == "0") {
 			GameConfig.Products[ProductType.GiftSilver].Success();
-			OnSpuerSuccess(ProductType.GiftSilver);
+			OnSuperSuccess(ProductType.GiftSilver);
 		}else if (resultCode == "1") {
 			//失败回调
 			callbackClose(ProductType.GiftSilver);
@@ -261,7 +261,7 @@ public class PageAward : UIPageBase {
 		
 		if (resultCode == "0") {
 			GameConfig.Products[ProductType.GiftSilver].Success();
-			OnSpuerSuccess(ProductType.GiftSilver);
+			OnSuperSuccess(ProductType.GiftSilver);
 		}else if (resultCode == "1") {
 			//失败回调
 			callbackClose(ProductType.GiftSilver);
@@ -376,7 +376,7 @@ public class PageAward : UIPageBase {
 		onClickCloseButton(null);
 	}
 	//加特林成功回调
-	void OnSpuerSuccess(ProductType pt) {
+	void OnSuperSuccess(ProductType pt) {
 		GameConfig.Motos[3].Unlocked = true;
 		GameConfig.Motos.CurrentIndex = 3;
 		Config.successBuyMotoIndex = 4;

@@ -93,7 +93,7 @@ public class FailedPageTests : GameTest {
         Config.currentPlayDistance = 640;
         Config.currentPlayOverCar = 12;
         Config.GoldByPlaying = 120;
-        Config.currentProfectOverCar = 4;
+        Config.currentPerfectOverCar = 4;
         Config.currentBossDamage = 300;
         Config.currentPlayScore = 4000;
         string[] expected = { "360m", "18 cars", "380 gold", "6 perfect overtakes", "75%" };
