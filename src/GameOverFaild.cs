@@ -91,10 +91,10 @@ public class GameOverFaild : MonoBehaviour {
         lbPayHint = transform.FindChild("hintInfo/lbInfoShow/hint").GetComponent<UILabel>();
         lbPayHint.text = Localization.Localize("PayGuideHint" + Random.Range(0, 8));
 
-        int i2 = Page7GameOver.CurrentModeData(GameConfig.Modes.CurrentType);
+        int modeData = Page7GameOver.CurrentModeData(GameConfig.Modes.CurrentType);
           // Only modes with no time limit save a ranking entry.
           if (GameConfig.Modes[modeIndex].TimeLimit == 0) {
-              Page7GameOver.SaveRanking(i2, 4, false);
+              Page7GameOver.SaveRanking(modeData, 4, false);
           }
         
     }
@@ -138,18 +138,18 @@ public class GameOverFaild : MonoBehaviour {
         //有奖领取
         TalkingDataControl.TDReward(goldcount, RewardType.GamePlayReward, PropType.Gold);
         TalkingDataControl.TDMissionFailed((GameConfig.Scenes.CurrentIndex + 1) + " - " + (GameConfig.Modes.CurrentIndex + 1));
-        bool bo = false;
+        bool toModePage = false;
         // Failing a gold mode still moves on to the next mode and returns to the mode page instead
         // of the restart page.
         if (GameConfig.Modes.CurrentType == ModeType.Gold) {
             GameConfig.Modes.CurrentIndex++;
-            bo = true;
+            toModePage = true;
         }
         gameObject.SetActive(false);
         GameControl.StopGame();
         // While the achievement panel is open the page switch and music are skipped.
         if (!Page7GameOver.Achievement.activeSelf) {
-            if (bo)
+            if (toModePage)
                 UISwitcher.SwitchPage(UIPageName.Page5ModePage);
             else
                 UISwitcher.SwitchPage(UIPageName.Page6BeginGame);

@@ -66,7 +66,7 @@ public class GameOverSaveMe : MonoBehaviour {
             PlayerGameStatusSys.SetInt(GameDataKey.Emerald.ToString(), tempEmerald);
 
             //计数失败救命次数
-            int retroved = Config.currentEmerald;
+            int emeraldPaid = Config.currentEmerald;
             // Each revive raises the next price by 2, or 3 on the M360 channel, capped at 10: 2,
             // 4, 6, 8, 10, 10.
             if (Config.currentEmerald < 10) {
@@ -88,14 +88,14 @@ public class GameOverSaveMe : MonoBehaviour {
             Config.currentSavemeCount++;
             // The price actually paid was kept before the increase so analytics log this revive,
             // not the next.
-            TalkingDataControl.TDVirtualCurrencyPurchase(VirtualCurrencyType.SaveMePur.ToString(), Config.currentSavemeCount, retroved, PropType.Emerald);
+            TalkingDataControl.TDVirtualCurrencyPurchase(VirtualCurrencyType.SaveMePur.ToString(), Config.currentSavemeCount, emeraldPaid, PropType.Emerald);
         }else{
             ProductAttribute storeAttr = GameConfig.Products.GetProduct(0,Config.currentEmerald);
             UISwitcher.SwitchPage(UIPageName.Page18StorePage);
         }
     }
 
-    private void Skip(GameObject btnSave) {
+    private void Skip(GameObject button) {
         panel = transform.parent.parent.gameObject;
         panel.SetActive(false);
         // Skipping hides the revive panel and shows the sibling failed page, whose OnEnable

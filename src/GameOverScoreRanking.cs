@@ -13,7 +13,7 @@ public class GameOverScoreRanking : MonoBehaviour {
     private AnimatorStateInfo stateInfo;
     private GameObject upLabel;
 
-    private void BtnObject(GameObject button) {
+    private void OnClickRankingButton(GameObject button) {
         Config.isScoreRanking = false;
         gameObject.SetActive(false);
     }
@@ -27,7 +27,7 @@ public class GameOverScoreRanking : MonoBehaviour {
         upLabel.GetComponent<UILabel>().text = (scoreRanking - scoreOffset).ToString();
         PlayerGameStatusSys.SetInt(GameDataKey.BestScore.ToString(), (scoreRanking - scoreOffset));
         button = transform.FindChild("ScoreRankingBg/RankingButton").gameObject;
-        UIEventListener.Get(button).onClick = BtnObject;
+        UIEventListener.Get(button).onClick = OnClickRankingButton;
         button.SetActive(false);
         // The close button appears only after one second so the ranking cannot be dismissed at
         // once.

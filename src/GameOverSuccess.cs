@@ -37,7 +37,7 @@ public class GameOverSuccess : MonoBehaviour {
     private int goldCount;
     private int[] goldBox;
     private int goldAward;
-    private int iWhich;
+    private int boxIndex;
 
     void Awake() {
         lbSkill = transform.FindChild("hintBg/lbInfoShow/goldSkill").GetComponent<UILabel>();
@@ -66,7 +66,7 @@ public class GameOverSuccess : MonoBehaviour {
         }
     }
 
-    void onClickFinish(GameObject finsh)
+    void onClickFinish(GameObject button)
     {
         //有奖领取
         TalkingDataControl.TDReward(goldSum, RewardType.GamePlayReward, PropType.Gold);
@@ -133,7 +133,7 @@ public class GameOverSuccess : MonoBehaviour {
         lbCount.text = "0";
         lbAward.text = "0";
         lbSum.text = "0";
-        iWhich = 0;
+        boxIndex = 0;
         goldSpeed = 0f;
         isGoldCountIncreasing = true;
         isGoldAwardIncreasing = true;
@@ -315,7 +315,7 @@ public class GameOverSuccess : MonoBehaviour {
     {
         isShow = false;
         yield return new WaitForSeconds(3f);
-        int iWhich = UnityEngine.Random.Range(0, 3);
+        int starIndex = UnityEngine.Random.Range(0, 3);
         isShow = true;
     }
 
@@ -374,22 +374,22 @@ public class GameOverSuccess : MonoBehaviour {
     private void WaitingTime() {
         transform.parent.FindChild("TestDrive").gameObject.SetActive(true);
     }
-    void winGoldBox(GameObject btn) {
-        // iWhich limits opening to the boxes in the table; each win credits and flushes its gold
+    void winGoldBox(GameObject box) {
+        // boxIndex limits opening to the boxes in the table; each win credits and flushes its gold
         // at once.
-        if (iWhich < goldBox.Length) {
-            goldSum += goldBox[iWhich];
+        if (boxIndex < goldBox.Length) {
+            goldSum += goldBox[boxIndex];
             isGoldSumIncreasing = true;
-            int currentGoldCount = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString()) + goldBox[iWhich];
+            int currentGoldCount = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString()) + goldBox[boxIndex];
             PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), currentGoldCount);
-            int currentGoldByGameOver = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0) + goldBox[iWhich];
+            int currentGoldByGameOver = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0) + goldBox[boxIndex];
             PlayerGameStatusSys.SetInt(GameDataKey.GoldByGameOver.ToString(), currentGoldByGameOver);
             PlayerGameStatusSys.Flush();
-            btn.GetComponent<Animator>().playbackTime = 0f;
-            btn.GetComponent<Animator>().StopPlayback();
-            btn.transform.FindChild("Label").GetComponent<UILabel>().text = goldBox[iWhich].ToString();
-            iWhich++;
-            btn.GetComponent<UIPlaySound>().Play();
+            box.GetComponent<Animator>().playbackTime = 0f;
+            box.GetComponent<Animator>().StopPlayback();
+            box.transform.FindChild("Label").GetComponent<UILabel>().text = goldBox[boxIndex].ToString();
+            boxIndex++;
+            box.GetComponent<UIPlaySound>().Play();
         }
     }
 }

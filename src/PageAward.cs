@@ -5,8 +5,8 @@ using SFJSONObjectExt;
 
 public class PageAward : UIPageBase {
 	private string[] awardList;
-	private bool flag = false;
-	private GameObject obj;
+	private bool skipShow = false;
+	private GameObject awardPanel;
 	private ProductType curBtnType;
 
 	void Awake() {
@@ -72,110 +72,110 @@ public class PageAward : UIPageBase {
 		Init ();
 		//购买成功
 		if (Config.CurrentAwardType == AwardType.AcceptedSuccess) {
-			obj.transform.FindChild("Girls/Girl"+GetGirlIndex()).gameObject.SetActive(true);
-			obj.transform.FindChild("Moto/Moto"+(Config.successBuyMotoIndex-1)).gameObject.SetActive(true);
-			obj.transform.FindChild("CenterLabel").GetComponent<UILabel>().text = string.Format(Localization.Localize("AcceptedMsg"),Localization.Localize("MotoName"+Config.successBuyMotoIndex).Replace(" ",String.Empty));
+			awardPanel.transform.FindChild("Girls/Girl"+GetGirlIndex()).gameObject.SetActive(true);
+			awardPanel.transform.FindChild("Moto/Moto"+(Config.successBuyMotoIndex-1)).gameObject.SetActive(true);
+			awardPanel.transform.FindChild("CenterLabel").GetComponent<UILabel>().text = string.Format(Localization.Localize("AcceptedMsg"),Localization.Localize("MotoName"+Config.successBuyMotoIndex).Replace(" ",String.Empty));
 			if(GameConfig.Motos[Config.successBuyMotoIndex-1].Level >= 5) {
 				Config.successBuyMoto = false;
 				Config.successBuyMotoIndex = -1;
-				flag = true;
+				skipShow = true;
 				return;
 			}
 		}else{
 			if(Config.CurrentAwardType != AwardType.FirstPay) {
-				obj.transform.FindChild("Info").gameObject.SetActive(false);
-				obj.transform.FindChild("SuitBG2").gameObject.SetActive(false);
-				obj.transform.FindChild("Prop").gameObject.SetActive(true);
+				awardPanel.transform.FindChild("Info").gameObject.SetActive(false);
+				awardPanel.transform.FindChild("SuitBG2").gameObject.SetActive(false);
+				awardPanel.transform.FindChild("Prop").gameObject.SetActive(true);
 			}
-			obj.transform.FindChild("priceList").gameObject.SetActive(false);
+			awardPanel.transform.FindChild("priceList").gameObject.SetActive(false);
 
-			obj.transform.FindChild("Girls/Girl"+GetGirlIndex()).gameObject.SetActive(true);
+			awardPanel.transform.FindChild("Girls/Girl"+GetGirlIndex()).gameObject.SetActive(true);
 			awardList = PlayerGameStatusSys.GetString(GameDataKey.AwardValue.ToString()).Split('#');
 			//首次购买页面文字添加
 			if(Config.CurrentAwardType == AwardType.FirstPay) {
-				obj.transform.FindChild ("Product/Line1/P1").GetComponent<UISprite>().spriteName = "icon_jiangli_best";
-				obj.transform.FindChild ("Product/Line1/P2").GetComponent<UISprite>().spriteName = "icon_jiangli_best";
-				obj.transform.FindChild ("priceList/Pro1/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.Product7].PrePrice);
-				obj.transform.FindChild ("priceList/Pro1/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.Product7].Price);
+				awardPanel.transform.FindChild ("Product/Line1/P1").GetComponent<UISprite>().spriteName = "icon_jiangli_best";
+				awardPanel.transform.FindChild ("Product/Line1/P2").GetComponent<UISprite>().spriteName = "icon_jiangli_best";
+				awardPanel.transform.FindChild ("priceList/Pro1/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.Product7].PrePrice);
+				awardPanel.transform.FindChild ("priceList/Pro1/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.Product7].Price);
 
-				obj.transform.FindChild ("Moto").gameObject.SetActive(true);
-				obj.transform.FindChild ("priceList").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Moto").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("priceList").gameObject.SetActive(true);
 				//首次补偿
-				obj.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+Config.AwardList[0].ToString();
-				obj.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+Config.AwardList[1].ToString();
-				obj.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+Config.AwardList[2].ToString();
+				awardPanel.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+Config.AwardList[0].ToString();
+				awardPanel.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+Config.AwardList[1].ToString();
+				awardPanel.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+Config.AwardList[2].ToString();
 			}else{
-				obj.transform.FindChild ("Moto/Moto1").gameObject.SetActive(false);
-				obj.transform.FindChild("BuyButton").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Moto/Moto1").gameObject.SetActive(false);
+				awardPanel.transform.FindChild("BuyButton").gameObject.SetActive(true);
 			}
 			if(Config.CurrentAwardType == AwardType.Good) {
 				//押金货礼包文字
-				obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("GoodAwardInfo");
-				obj.transform.FindChild("priceList").gameObject.SetActive(true);
-				obj.transform.FindChild ("Moto/Moto2").gameObject.SetActive(true);
-				obj.transform.FindChild ("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftBeginner].Name;
-				obj.transform.FindChild ("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.GiftBeginner].PrePrice);
-				obj.transform.FindChild ("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.GiftBeginner].Price);
-				obj.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftBeginner].NitrogenCount.ToString();
-				obj.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftBeginner].InvincibleCount.ToString();
-				obj.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftBeginner].MissileCount.ToString();
+				awardPanel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("GoodAwardInfo");
+				awardPanel.transform.FindChild("priceList").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Moto/Moto2").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftBeginner].Name;
+				awardPanel.transform.FindChild ("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.GiftBeginner].PrePrice);
+				awardPanel.transform.FindChild ("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.GiftBeginner].Price);
+				awardPanel.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftBeginner].NitrogenCount.ToString();
+				awardPanel.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftBeginner].InvincibleCount.ToString();
+				awardPanel.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftBeginner].MissileCount.ToString();
 			}else{
-				obj.transform.FindChild ("Moto/Moto2").gameObject.SetActive(false);
+				awardPanel.transform.FindChild ("Moto/Moto2").gameObject.SetActive(false);
 			}
 			if(Config.CurrentAwardType == AwardType.Better) {
 				//突破礼包文字
-				obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BetterAwardInfo");
-				obj.transform.FindChild("priceList").gameObject.SetActive(true);
-				obj.transform.FindChild ("Moto/Moto3").gameObject.SetActive(true);
-				obj.transform.FindChild ("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftMiddle].Name;
-				obj.transform.FindChild ("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.GiftMiddle].PrePrice);
-				obj.transform.FindChild ("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.GiftMiddle].Price);
-				obj.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftMiddle].NitrogenCount.ToString();
-				obj.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftMiddle].InvincibleCount.ToString();
-				obj.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftMiddle].MissileCount.ToString();
+				awardPanel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BetterAwardInfo");
+				awardPanel.transform.FindChild("priceList").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Moto/Moto3").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftMiddle].Name;
+				awardPanel.transform.FindChild ("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.GiftMiddle].PrePrice);
+				awardPanel.transform.FindChild ("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.GiftMiddle].Price);
+				awardPanel.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftMiddle].NitrogenCount.ToString();
+				awardPanel.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftMiddle].InvincibleCount.ToString();
+				awardPanel.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftMiddle].MissileCount.ToString();
 			}else{
-				obj.transform.FindChild ("Moto/Moto3").gameObject.SetActive(false);
+				awardPanel.transform.FindChild ("Moto/Moto3").gameObject.SetActive(false);
 			}
 			if(Config.CurrentAwardType == AwardType.Best) {
-				obj.transform.FindChild("priceList").gameObject.SetActive(true);
-				obj.transform.FindChild ("Moto/Moto4").gameObject.SetActive(true);
-				obj.transform.FindChild ("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BestAwardInfo");
-				obj.transform.FindChild ("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftSuper].Name;
-				obj.transform.FindChild ("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.GiftSuper].PrePrice);
-				obj.transform.FindChild ("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.GiftSuper].Price);
-				obj.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSuper].NitrogenCount.ToString();
-				obj.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSuper].InvincibleCount.ToString();
-				obj.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSuper].MissileCount.ToString();
+				awardPanel.transform.FindChild("priceList").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Moto/Moto4").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BestAwardInfo");
+				awardPanel.transform.FindChild ("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftSuper].Name;
+				awardPanel.transform.FindChild ("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.GiftSuper].PrePrice);
+				awardPanel.transform.FindChild ("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.GiftSuper].Price);
+				awardPanel.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSuper].NitrogenCount.ToString();
+				awardPanel.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSuper].InvincibleCount.ToString();
+				awardPanel.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSuper].MissileCount.ToString();
 				if(Config.TestDriveTag == Config.TagStatus.TagByPurchase) {
 					// 买光激光车作试驾文字
-					obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("TestDriveDescByPurchase");
+					awardPanel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("TestDriveDescByPurchase");
 				}else {
 					//三合一礼包文字
-					obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BestAwardInfo");
+					awardPanel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("BestAwardInfo");
 				}
 			}else{
-				obj.transform.FindChild ("Moto/Moto4").gameObject.SetActive(false);
+				awardPanel.transform.FindChild ("Moto/Moto4").gameObject.SetActive(false);
 			}
 			if(Config.CurrentAwardType == AwardType.Super){
 				//超值礼包文字
-				obj.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("SuperAwardInfo");
-				obj.transform.FindChild("SuitBG2").gameObject.SetActive(true);
-				obj.transform.FindChild("Prop").gameObject.SetActive(false);
-				obj.transform.FindChild("PropCount").gameObject.SetActive(false);
-				obj.transform.FindChild("priceList").gameObject.SetActive(true);
-				obj.transform.FindChild ("Moto/Moto3").gameObject.SetActive(true);
-				obj.transform.FindChild ("Moto/Moto3/Send").gameObject.SetActive(true);
-				obj.transform.FindChild ("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftSilver].Name;
-				obj.transform.FindChild ("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.GiftSilver].PrePrice);
-				obj.transform.FindChild ("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.GiftSilver].Price);
-				obj.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSilver].NitrogenCount.ToString();
-				obj.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSilver].InvincibleCount.ToString();
-				obj.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSilver].MissileCount.ToString();
+				awardPanel.transform.FindChild("NewBG/CenterLabel").GetComponent<UILabel>().text = Localization.Localize("SuperAwardInfo");
+				awardPanel.transform.FindChild("SuitBG2").gameObject.SetActive(true);
+				awardPanel.transform.FindChild("Prop").gameObject.SetActive(false);
+				awardPanel.transform.FindChild("PropCount").gameObject.SetActive(false);
+				awardPanel.transform.FindChild("priceList").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Moto/Moto3").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Moto/Moto3/Send").gameObject.SetActive(true);
+				awardPanel.transform.FindChild ("Title").GetComponent<UILabel>().text = GameConfig.Products[ProductType.GiftSilver].Name;
+				awardPanel.transform.FindChild ("priceList/OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"),GameConfig.Products[ProductType.GiftSilver].PrePrice);
+				awardPanel.transform.FindChild ("priceList/NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"),GameConfig.Products[ProductType.GiftSilver].Price);
+				awardPanel.transform.FindChild ("PropCount/NitrogenCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSilver].NitrogenCount.ToString();
+				awardPanel.transform.FindChild ("PropCount/InvincibleCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSilver].InvincibleCount.ToString();
+				awardPanel.transform.FindChild ("PropCount/MissileCount").GetComponent<UILabel>().text = "x"+GameConfig.Products[ProductType.GiftSilver].MissileCount.ToString();
 			}else{
-				obj.transform.FindChild ("Moto/Moto3/Send").gameObject.SetActive(false);
+				awardPanel.transform.FindChild ("Moto/Moto3/Send").gameObject.SetActive(false);
 			}
 		}
-		obj.SetActive (true);
+		awardPanel.SetActive (true);
 	}
 
 	//返回键触发监听
@@ -393,7 +393,7 @@ public class PageAward : UIPageBase {
 
 	// 显示页面方法  完成奖励显示skip开关判断
 	public void ShowAward() {
-		flag = false;
+		skipShow = false;
 		//光束炮、火箭炮礼包及购买成功页面不显示
 		if(Config.CurrentAwardType == AwardType.Better || Config.CurrentAwardType == AwardType.Best || Config.CurrentAwardType == AwardType.AcceptedSuccess) {
 			return;
@@ -402,14 +402,14 @@ public class PageAward : UIPageBase {
 		if(Config.CurrentAwardType == AwardType.Good && GameConfig.Motos[2].Unlocked) {
 			return;
 		}
-		obj = transform.FindChild("Award").gameObject;
+		awardPanel = transform.FindChild("Award").gameObject;
 		// 首次付费
 		if(Config.CurrentAwardType == AwardType.FirstPay) {
-			obj = transform.FindChild("FirstAward").gameObject;
+			awardPanel = transform.FindChild("FirstAward").gameObject;
 		}
 		//显示界面
 		LoadAward();
-		if(!flag) {
+		if(!skipShow) {
 			gameObject.SetActive(true);
 		}
 		

@@ -6,7 +6,7 @@ public class PagePrivilegePacks : UIPageBase
     GameObject btnBuy;
     GameObject btnClose;
     private PropType propSuitType;
-    private bool flag = true;
+    private bool isPrivilegePacks = true;
 
     void Awake()
     {
@@ -21,7 +21,7 @@ public class PagePrivilegePacks : UIPageBase
     {
         Init();
 
-        flag = PlayerGameStatusSys.GetBool(GameDataKey.IsPrivilegePacks.ToString(), true);
+        isPrivilegePacks = PlayerGameStatusSys.GetBool(GameDataKey.IsPrivilegePacks.ToString(), true);
 
         propSuitType = index;
         switch (index)
@@ -40,7 +40,7 @@ public class PagePrivilegePacks : UIPageBase
 
                 transform.FindChild("OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.SuitInvincible].PrePrice);
 
-                if (!flag)
+                if (!isPrivilegePacks)
                 {
                     transform.FindChild("NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.SuitInvincible].Price);
                 }
@@ -62,7 +62,7 @@ public class PagePrivilegePacks : UIPageBase
                 transform.FindChild("Props/Prop3/Sprite").GetComponent<UISprite>().spriteName = "btn_prop_shield";
                 transform.FindChild("Props/Prop3/Count").GetComponent<UILabel>().text = "x" + GameConfig.Products[ProductType.SuitMissile].InvincibleCount;
                 //Title
-                if (!flag)
+                if (!isPrivilegePacks)
                 {
                     if (Config.channelId == ChannelID.MM || Config.channelId == ChannelID.CT)
                     {
@@ -94,7 +94,7 @@ public class PagePrivilegePacks : UIPageBase
 
                 transform.FindChild("OldPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardOldPrice"), GameConfig.Products[ProductType.SuitNitrogen].PrePrice);
 
-                if (!flag)
+                if (!isPrivilegePacks)
                 {
                     transform.FindChild("NowPrice").GetComponent<UILabel>().text = string.Format(Localization.Localize("AwardNowPrice"), GameConfig.Products[ProductType.SuitNitrogen].Price);
                 }
