@@ -90,7 +90,6 @@ public class GameOverSaveMe : MonoBehaviour {
             // not the next.
             TalkingDataControl.TDVirtualCurrencyPurchase(VirtualCurrencyType.SaveMePur.ToString(), Config.currentSavemeCount, emeraldPaid, PropType.Emerald);
         }else{
-            ProductAttribute storeAttr = GameConfig.Products.GetProduct(0,Config.currentEmerald);
             UISwitcher.SwitchPage(UIPageName.Page18StorePage);
         }
     }

@@ -22,7 +22,6 @@ public class GameOverSuccess : MonoBehaviour {
 
 
     private int shareDayTime;
-    private GameObject panel;
     public static int ranking;
     private Vector3[] starPosi = new Vector3[] { new Vector3(-152f, 260, 0f), new Vector3(-212f, 325, 0f), new Vector3(-145f, 398, 0f) };
     private int shareCount;
@@ -79,8 +78,7 @@ public class GameOverSuccess : MonoBehaviour {
             box1.transform.localPosition = new Vector3(-230, -190, 0);
             box3.transform.localPosition = new Vector3(230, -190, 0);
         }
-        panel = transform.gameObject;
-        panel.SetActive(false);
+        gameObject.SetActive(false);
         box1.SetActive(false);
         box2.SetActive(false);
         box3.SetActive(false);
@@ -160,7 +158,7 @@ public class GameOverSuccess : MonoBehaviour {
             // The box table for the placement is sorted ascending, so boxes open from smallest to
             // largest.
             goldBox = GameConfig.Modes[GameConfig.Modes.CurrentIndex].GoldBox[ranking];
-            Array.Sort<int>(goldBox);
+            Array.Sort(goldBox);
         }
 
         gameBg.alpha = 0.001f;
@@ -350,7 +348,7 @@ public class GameOverSuccess : MonoBehaviour {
         if (isGoldSumIncreasing == true) {
             // One shared counter feeds all three labels; it grows by a third of the sum per
             // second, and box wins raise goldSum and restart it.
-            goldSpeed += (float)goldSum * Time.deltaTime / 3f;
+            goldSpeed += goldSum * Time.deltaTime / 3f;
             if (goldSpeed >= goldSum) {
                 lbSum.text = goldSum.ToString();
                 isGoldSumIncreasing = false;

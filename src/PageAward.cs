@@ -222,7 +222,6 @@ public class PageAward : UIPageBase {
 	private void payResult1(string result) {
 		SFJSONObject json=new SFJSONObject(result);
 		string resultCode = (string)json.get ("result");
-		string customParams = (string)json.get ("customParams");
 		
 		if (resultCode == "0") {
 			GameConfig.Products[ProductType.GiftBeginner].Success();
@@ -239,7 +238,6 @@ public class PageAward : UIPageBase {
 	private void payResult2(string result) {
 		SFJSONObject json=new SFJSONObject(result);
 		string resultCode = (string)json.get ("result");
-		string customParams = (string)json.get ("customParams");
 		
 		if (resultCode == "0") {
 			GameConfig.Products[ProductType.GiftSilver].Success();
@@ -257,7 +255,6 @@ public class PageAward : UIPageBase {
 	private void payResult3(string result) {
 		SFJSONObject json=new SFJSONObject(result);
 		string resultCode = (string)json.get ("result");
-		string customParams = (string)json.get ("customParams");
 		
 		if (resultCode == "0") {
 			GameConfig.Products[ProductType.GiftSilver].Success();
@@ -315,7 +312,6 @@ public class PageAward : UIPageBase {
 	private void payResult(string result) {
 		SFJSONObject json=new SFJSONObject(result);
 		string resultCode = (string)json.get ("result");
-		string customParams = (string)json.get ("customParams");
 		
 		if (resultCode == "0") {
 			GameConfig.Products[curBtnType].Success();

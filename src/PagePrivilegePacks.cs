@@ -108,7 +108,7 @@ public class PagePrivilegePacks : UIPageBase
 
 
         transform.FindChild("Girls/Girl" + GetGirlIndex()).gameObject.SetActive(true);
-        transform.gameObject.SetActive(true);
+        gameObject.SetActive(true);
     }
 
     void OnEnable()
@@ -157,7 +157,6 @@ public class PagePrivilegePacks : UIPageBase
     {
         var json = new SFJSONObject(result);
         var payresult = (string)json.get("result");
-        var customParams = (string)json.get("customParams");
         if (payresult == "0")
         {
             GameConfig.Products[ProductType.SuitMissile].Success();

@@ -45,7 +45,7 @@ public class PageRankingView : UIPageBase
         {
             items[i] = transform.FindChild("Body/ScrollView/UIGrid/Item" + (listCount - i - 1)).gameObject;
         }
-        scrollView = transform.FindChild("Body/ScrollView").gameObject as GameObject;
+        scrollView = transform.FindChild("Body/ScrollView").gameObject;
         scrollOffsetY = scrollView.transform.localPosition.y;
 
         grid = transform.FindChild("Body/ScrollView/UIGrid").gameObject;
@@ -143,13 +143,13 @@ public class PageRankingView : UIPageBase
                 items[i].transform.FindChild("NumberLabel").gameObject.SetActive(true);
                 items[i].transform.FindChild("ScoreLabel").gameObject.SetActive(true);
                 // The my-ranking tab marks the player's row in black.
-                items[i].transform.FindChild("ScoreLabel").gameObject.GetComponent<UILabel>().color = Color.white;
-                items[i].transform.FindChild("NameLabel").gameObject.GetComponent<UILabel>().color = Color.white;
-                items[i].transform.FindChild("NumberLabel").gameObject.GetComponent<UILabel>().color = Color.white;
+                items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().color = Color.white;
+                items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().color = Color.white;
+                items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().color = Color.white;
                 items[i].transform.FindChild("Number/Label").GetComponent<UILabel>().text = (i+1).ToString();
                 items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = string.Empty;
                 items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().text = playerInfo.Name;
-                items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().text = ((int)(playerInfo.Score)).ToString();
+                items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().text = ((int)playerInfo.Score).ToString();
 
                 //背景变色
                 if (i % 2 == 0)
@@ -217,7 +217,7 @@ public class PageRankingView : UIPageBase
                     items[i].transform.FindChild("Number/Label").GetComponent<UILabel>().text = (i + 1).ToString();
                     items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = string.Empty;
                     items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().text = player.Name;
-                    items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().text = ((int)(player.Score)).ToString();
+                    items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().text = ((int)player.Score).ToString();
                 }
                 if (i == 5)
                 {
@@ -233,7 +233,7 @@ public class PageRankingView : UIPageBase
                     items[i].transform.FindChild("Number").gameObject.SetActive(false);
                     items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = (myWorldRanking - myWorldRankingIndex + i).ToString();
                     items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().text = player.Name;
-                    items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().text = ((int)(player.Score)).ToString();
+                    items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().text = ((int)player.Score).ToString();
                 }
 
                 //背景变色
@@ -254,9 +254,9 @@ public class PageRankingView : UIPageBase
                     items[i].transform.FindChild("Background1").gameObject.SetActive(false);
                     items[i].transform.FindChild("Background2").gameObject.SetActive(false);
                     items[i].transform.FindChild("Background3").gameObject.SetActive(true);
-                    items[i].transform.FindChild("ScoreLabel").gameObject.GetComponent<UILabel>().color = new Color(0, 0, 0, 1);
-                    items[i].transform.FindChild("NameLabel").gameObject.GetComponent<UILabel>().color = new Color(0, 0, 0, 1);
-                    items[i].transform.FindChild("NumberLabel").gameObject.GetComponent<UILabel>().color = new Color(0, 0, 0, 1);
+                    items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().color = Color.black;
+                    items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().color = Color.black;
+                    items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().color = Color.black;
                 }
 
                 //奖杯显示
@@ -298,6 +298,6 @@ public class PageRankingView : UIPageBase
     {
         scrollView.transform.localPosition = new Vector3(0, height, 0);
         Vector3 panelOffset = new Vector3(scrollView.transform.localPosition.x, scrollView.transform.localPosition.y - scrollOffsetY, scrollView.transform.localPosition.z);
-        scrollView.transform.GetComponent<UIPanel>().clipOffset = -(Vector2)panelOffset;
+        scrollView.GetComponent<UIPanel>().clipOffset = -(Vector2)panelOffset;
     }
 }

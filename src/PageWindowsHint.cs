@@ -6,7 +6,7 @@ public class PageWindowsHint : MonoBehaviour {
     // Use this for initialization
     void Awake()
     {
-        win = transform.gameObject;
+        win = gameObject;
     }
 
     void OnEnable()

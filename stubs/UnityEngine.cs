@@ -379,6 +379,7 @@ public struct Color {
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
     public static Color green { get { return new Color(0, 1, 0); } }
     public static Color white { get { return new Color(1, 1, 1); } }
+    public static Color black { get { return new Color(0, 0, 0); } }
 }
 
 public struct Rect {
