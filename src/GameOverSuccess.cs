@@ -84,7 +84,7 @@ public class GameOverSuccess : MonoBehaviour {
         box3.SetActive(false);
         GameControl.StopGame();
         
-        // Finishing moves to the next mode, or to the first... next scene when the last mode is
+        // Finishing moves to the next mode, or to the next scene when the last mode is
         // done; on the final stage the index stays put.
         if (GameConfig.Modes.CurrentIndex < GameConfig.Modes.Count - 1) {    
             GameConfig.Modes.CurrentIndex++;
